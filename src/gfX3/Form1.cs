@@ -1,0 +1,1275 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace gfX3
+{
+	/// <summary>
+	/// Summary description for Form1.
+	/// </summary>
+	public partial class Form1 : System.Windows.Forms.Form
+	{
+		private System.Windows.Forms.OpenFileDialog openFileDialog1;
+		private System.Windows.Forms.MainMenu mainMenu1;
+		private System.Windows.Forms.MenuItem menuItem1;
+		private System.Windows.Forms.MenuItem menuItem2;
+		private System.Windows.Forms.StatusBar statusBar1;
+		private System.Windows.Forms.MenuItem menuItem5;
+		private System.Windows.Forms.MenuItem menuItem6;
+		private System.Windows.Forms.MenuItem menuItem7;
+		private System.Windows.Forms.MenuItem menuItem8;
+		private System.Windows.Forms.MenuItem menuItem9;
+		private System.Windows.Forms.MenuItem menuItem10;
+		private System.Windows.Forms.ProgressBar progressBar1;
+		public System.Windows.Forms.StatusBarPanel statusBarPanel1;
+		private System.Windows.Forms.StatusBarPanel statusBarPanel2;
+		/// <summary>
+		/// Required designer variable.
+		/// </summary>
+		private System.ComponentModel.Container components;
+
+		public Form1()
+		{
+			//
+			// Required for Windows Form Designer support
+			//
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Maps a file offset to a cartridge address in 32 KB banks. Offset 0x200000 + n * 0x8000 +
+		/// r, with r below 0x8000, becomes (0x40 + n) * 0x10000 + 0x8000 + r. Example: 0x208123
+		/// gives 0x418123. Offsets outside 0x200000 to 0x3F7FFF return 0. The ranges do not
+		/// overlap, so at most one branch applies.
+		/// </summary>
+		public uint LOaddress(uint pcAddress)
+		{
+			uint outaddr = 0;
+
+			if (pcAddress >= 0x200000 && pcAddress < 0x208000)
+			{
+				outaddr = pcAddress + 0x208000;
+			}
+
+			if (pcAddress >= 0x208000 && pcAddress < 0x210000)
+			{
+				outaddr = pcAddress + 0x210000;
+			}
+
+			if (pcAddress >= 0x210000 && pcAddress < 0x218000)
+			{
+				outaddr = pcAddress + 0x218000;
+			}
+
+			if (pcAddress >= 0x218000 && pcAddress < 0x220000)
+			{
+				outaddr = pcAddress + 0x220000;
+			}
+
+			if (pcAddress >= 0x220000 && pcAddress < 0x228000)
+			{
+				outaddr = pcAddress + 0x228000;
+			}
+
+			if (pcAddress >= 0x228000 && pcAddress < 0x230000)
+			{
+				outaddr = pcAddress + 0x230000;
+			}
+
+			if (pcAddress >= 0x230000 && pcAddress < 0x238000)
+			{
+				outaddr = pcAddress + 0x238000;
+			}
+
+			if (pcAddress >= 0x238000 && pcAddress < 0x240000)
+			{
+				outaddr = pcAddress + 0x240000;
+			}
+
+			if (pcAddress >= 0x240000 && pcAddress < 0x248000)
+			{
+				outaddr = pcAddress + 0x248000;
+			}
+
+			if (pcAddress >= 0x248000 && pcAddress < 0x250000)
+			{
+				outaddr = pcAddress + 0x250000;
+			}
+
+			if (pcAddress >= 0x250000 && pcAddress < 0x258000)
+			{
+				outaddr = pcAddress + 0x258000;
+			}
+
+			if (pcAddress >= 0x258000 && pcAddress < 0x260000)
+			{
+				outaddr = pcAddress + 0x260000;
+			}
+
+			if (pcAddress >= 0x260000 && pcAddress < 0x268000)
+			{
+				outaddr = pcAddress + 0x268000;
+			}
+
+			if (pcAddress >= 0x268000 && pcAddress < 0x270000)
+			{
+				outaddr = pcAddress + 0x270000;
+			}
+
+			if (pcAddress >= 0x270000 && pcAddress < 0x278000)
+			{
+				outaddr = pcAddress + 0x278000;
+			}
+
+			if (pcAddress >= 0x278000 && pcAddress < 0x280000)
+			{
+				outaddr = pcAddress + 0x280000;
+			}
+
+			if (pcAddress >= 0x280000 && pcAddress < 0x288000)
+			{
+				outaddr = pcAddress + 0x288000;
+			}
+
+			if (pcAddress >= 0x288000 && pcAddress < 0x290000)
+			{
+				outaddr = pcAddress + 0x290000;
+			}
+
+			if (pcAddress >= 0x290000 && pcAddress < 0x298000)
+			{
+				outaddr = pcAddress + 0x298000;
+			}
+
+			if (pcAddress >= 0x298000 && pcAddress < 0x2A0000)
+			{
+				outaddr = pcAddress + 0x2A0000;
+			}
+
+			if (pcAddress >= 0x2A0000 && pcAddress < 0x2A8000)
+			{
+				outaddr = pcAddress + 0x2A8000;
+			}
+
+			if (pcAddress >= 0x2A8000 && pcAddress < 0x2B0000)
+			{
+				outaddr = pcAddress + 0x2B0000;
+			}
+
+			if (pcAddress >= 0x2B0000 && pcAddress < 0x2B8000)
+			{
+				outaddr = pcAddress + 0x2B8000;
+			}
+
+			if (pcAddress >= 0x2B8000 && pcAddress < 0x2C0000)
+			{
+				outaddr = pcAddress + 0x2C0000;
+			}
+
+			if (pcAddress >= 0x2C0000 && pcAddress < 0x2C8000)
+			{
+				outaddr = pcAddress + 0x2C8000;
+			}
+
+			if (pcAddress >= 0x2C8000 && pcAddress < 0x2D0000)
+			{
+				outaddr = pcAddress + 0x2D0000;
+			}
+
+			if (pcAddress >= 0x2D0000 && pcAddress < 0x2D8000)
+			{
+				outaddr = pcAddress + 0x2D8000;
+			}
+
+			if (pcAddress >= 0x2D8000 && pcAddress < 0x2E0000)
+			{
+				outaddr = pcAddress + 0x2E0000;
+			}
+
+			if (pcAddress >= 0x2E0000 && pcAddress < 0x2E8000)
+			{
+				outaddr = pcAddress + 0x2E8000;
+			}
+
+			if (pcAddress >= 0x2E8000 && pcAddress < 0x2F0000)
+			{
+				outaddr = pcAddress + 0x2F0000;
+			}
+
+			if (pcAddress >= 0x2F0000 && pcAddress < 0x2F8000)
+			{
+				outaddr = pcAddress + 0x2F8000;
+			}
+
+			if (pcAddress >= 0x2F8000 && pcAddress < 0x300000)
+			{
+				outaddr = pcAddress + 0x300000;
+			}
+
+			if (pcAddress >= 0x300000 && pcAddress < 0x308000)
+			{
+				outaddr = pcAddress + 0x308000;
+			}
+
+			if (pcAddress >= 0x308000 && pcAddress < 0x310000)
+			{
+				outaddr = pcAddress + 0x310000;
+			}
+
+			if (pcAddress >= 0x310000 && pcAddress < 0x318000)
+			{
+				outaddr = pcAddress + 0x318000;
+			}
+
+			if (pcAddress >= 0x318000 && pcAddress < 0x320000)
+			{
+				outaddr = pcAddress + 0x320000;
+			}
+
+			if (pcAddress >= 0x320000 && pcAddress < 0x328000)
+			{
+				outaddr = pcAddress + 0x328000;
+			}
+
+			if (pcAddress >= 0x328000 && pcAddress < 0x330000)
+			{
+				outaddr = pcAddress + 0x330000;
+			}
+
+			if (pcAddress >= 0x330000 && pcAddress < 0x338000)
+			{
+				outaddr = pcAddress + 0x338000;
+			}
+
+			if (pcAddress >= 0x338000 && pcAddress < 0x340000)
+			{
+				outaddr = pcAddress + 0x340000;
+			}
+
+			if (pcAddress >= 0x340000 && pcAddress < 0x348000)
+			{
+				outaddr = pcAddress + 0x348000;
+			}
+
+			if (pcAddress >= 0x348000 && pcAddress < 0x350000)
+			{
+				outaddr = pcAddress + 0x350000;
+			}
+
+			if (pcAddress >= 0x350000 && pcAddress < 0x358000)
+			{
+				outaddr = pcAddress + 0x358000;
+			}
+
+			if (pcAddress >= 0x358000 && pcAddress < 0x360000)
+			{
+				outaddr = pcAddress + 0x360000;
+			}
+
+			if (pcAddress >= 0x360000 && pcAddress < 0x368000)
+			{
+				outaddr = pcAddress + 0x368000;
+			}
+
+			if (pcAddress >= 0x368000 && pcAddress < 0x370000)
+			{
+				outaddr = pcAddress + 0x370000;
+			}
+
+			if (pcAddress >= 0x370000 && pcAddress < 0x378000)
+			{
+				outaddr = pcAddress + 0x378000;
+			}
+
+			if (pcAddress >= 0x378000 && pcAddress < 0x380000)
+			{
+				outaddr = pcAddress + 0x380000;
+			}
+
+			if (pcAddress >= 0x380000 && pcAddress < 0x388000)
+			{
+				outaddr = pcAddress + 0x388000;
+			}
+
+			if (pcAddress >= 0x388000 && pcAddress < 0x390000)
+			{
+				outaddr = pcAddress + 0x390000;
+			}
+
+			if (pcAddress >= 0x390000 && pcAddress < 0x398000)
+			{
+				outaddr = pcAddress + 0x398000;
+			}
+
+			if (pcAddress >= 0x398000 && pcAddress < 0x3A0000)
+			{
+				outaddr = pcAddress + 0x3A0000;
+			}
+
+			if (pcAddress >= 0x3A0000 && pcAddress < 0x3A8000)
+			{
+				outaddr = pcAddress + 0x3A8000;
+			}
+
+			if (pcAddress >= 0x3A8000 && pcAddress < 0x3B0000)
+			{
+				outaddr = pcAddress + 0x3B0000;
+			}
+
+			if (pcAddress >= 0x3B0000 && pcAddress < 0x3B8000)
+			{
+				outaddr = pcAddress + 0x3B8000;
+			}
+
+			if (pcAddress >= 0x3B8000 && pcAddress < 0x3C0000)
+			{
+				outaddr = pcAddress + 0x3C0000;
+			}
+
+			if (pcAddress >= 0x3C0000 && pcAddress < 0x3C8000)
+			{
+				outaddr = pcAddress + 0x3C8000;
+			}
+
+			if (pcAddress >= 0x3C8000 && pcAddress < 0x3D0000)
+			{
+				outaddr = pcAddress + 0x3D0000;
+			}
+
+			if (pcAddress >= 0x3D0000 && pcAddress < 0x3D8000)
+			{
+				outaddr = pcAddress + 0x3D8000;
+			}
+
+			if (pcAddress >= 0x3D8000 && pcAddress < 0x3E0000)
+			{
+				outaddr = pcAddress + 0x3E0000;
+			}
+
+			if (pcAddress >= 0x3E0000 && pcAddress < 0x3E8000)
+			{
+				outaddr = pcAddress + 0x3E8000;
+			}
+
+			if (pcAddress >= 0x3E8000 && pcAddress < 0x3F0000)
+			{
+				outaddr = pcAddress + 0x3F0000;
+			}
+
+			if (pcAddress >= 0x3F0000 && pcAddress < 0x3F8000)
+			{
+				outaddr = pcAddress + 0x3F8000;
+			}
+
+			return outaddr;
+		}
+
+		/// <summary>
+		/// Maps in the other direction. An address in the upper half of bank B (B * 0x10000 +
+		/// 0x8000 through B * 0x10000 + 0xFFFF), for banks 0x18 to 0x7E, becomes B * 0x8000 plus
+		/// its low 15 bits. Example: 0x408000 gives 0x200000, and 0x188000 gives 0xC0000. Lower
+		/// halves and other banks return 0.
+		/// </summary>
+		public uint PCaddress(uint loAddress)
+		{
+			uint pcaddr = 0;
+
+			if (loAddress > 0x187FFF && loAddress < 0x190000)
+			{
+				pcaddr = loAddress - 0xC8000;
+			}
+
+			if (loAddress > 0x197FFF && loAddress < 0x1A0000)
+			{
+				pcaddr = loAddress - 0xD0000;
+			}
+
+			if (loAddress > 0x1A7FFF && loAddress < 0x1B0000)
+			{
+				pcaddr = loAddress - 0xD8000;
+			}
+
+			if (loAddress > 0x1B7FFF && loAddress < 0x1C0000)
+			{
+				pcaddr = loAddress - 0xE0000;
+			}
+
+			if (loAddress > 0x1C7FFF && loAddress < 0x1D0000)
+			{
+				pcaddr = loAddress - 0xE8000;
+			}
+
+			if (loAddress > 0x1D7FFF && loAddress < 0x1E0000)
+			{
+				pcaddr = loAddress - 0xF0000;
+			}
+
+			if (loAddress > 0x1E7FFF && loAddress < 0x1F0000)
+			{
+				pcaddr = loAddress - 0xF8000;
+			}
+
+			if (loAddress > 0x1F7FFF && loAddress < 0x200000)
+			{
+				pcaddr = loAddress - 0x100000;
+			}
+
+			if (loAddress > 0x207FFF && loAddress < 0x210000)
+			{
+				pcaddr = loAddress - 0x108000;
+			}
+
+			if (loAddress > 0x217FFF && loAddress < 0x220000)
+			{
+				pcaddr = loAddress - 0x110000;
+			}
+
+			if (loAddress > 0x227FFF && loAddress < 0x230000)
+			{
+				pcaddr = loAddress - 0x118000;
+			}
+
+			if (loAddress > 0x237FFF && loAddress < 0x240000)
+			{
+				pcaddr = loAddress - 0x120000;
+			}
+
+			if (loAddress > 0x247FFF && loAddress < 0x250000)
+			{
+				pcaddr = loAddress - 0x128000;
+			}
+
+			if (loAddress > 0x257FFF && loAddress < 0x260000)
+			{
+				pcaddr = loAddress - 0x130000;
+			}
+
+			if (loAddress > 0x267FFF && loAddress < 0x270000)
+			{
+				pcaddr = loAddress - 0x138000;
+			}
+
+			if (loAddress > 0x277FFF && loAddress < 0x280000)
+			{
+				pcaddr = loAddress - 0x140000;
+			}
+
+			if (loAddress > 0x287FFF && loAddress < 0x290000)
+			{
+				pcaddr = loAddress - 0x148000;
+			}
+
+			if (loAddress > 0x297FFF && loAddress < 0x2A0000)
+			{
+				pcaddr = loAddress - 0x150000;
+			}
+
+			if (loAddress > 0x2A7FFF && loAddress < 0x2B0000)
+			{
+				pcaddr = loAddress - 0x158000;
+			}
+
+			if (loAddress > 0x2B7FFF && loAddress < 0x2C0000)
+			{
+				pcaddr = loAddress - 0x160000;
+			}
+
+			if (loAddress > 0x2C7FFF && loAddress < 0x2D0000)
+			{
+				pcaddr = loAddress - 0x168000;
+			}
+
+			if (loAddress > 0x2D7FFF && loAddress < 0x2E0000)
+			{
+				pcaddr = loAddress - 0x170000;
+			}
+
+			if (loAddress > 0x2E7FFF && loAddress < 0x2F0000)
+			{
+				pcaddr = loAddress - 0x178000;
+			}
+
+			if (loAddress > 0x2F7FFF && loAddress < 0x300000)
+			{
+				pcaddr = loAddress - 0x180000;
+			}
+
+			if (loAddress > 0x307FFF && loAddress < 0x310000)
+			{
+				pcaddr = loAddress - 0x188000;
+			}
+
+			if (loAddress > 0x317FFF && loAddress < 0x320000)
+			{
+				pcaddr = loAddress - 0x190000;
+			}
+
+			if (loAddress > 0x327FFF && loAddress < 0x330000)
+			{
+				pcaddr = loAddress - 0x198000;
+			}
+
+			if (loAddress > 0x337FFF && loAddress < 0x340000)
+			{
+				pcaddr = loAddress - 0x1A0000;
+			}
+
+			if (loAddress > 0x347FFF && loAddress < 0x350000)
+			{
+				pcaddr = loAddress - 0x1A8000;
+			}
+
+			if (loAddress > 0x357FFF && loAddress < 0x360000)
+			{
+				pcaddr = loAddress - 0x1B0000;
+			}
+
+			if (loAddress > 0x367FFF && loAddress < 0x370000)
+			{
+				pcaddr = loAddress - 0x1B8000;
+			}
+
+			if (loAddress > 0x377FFF && loAddress < 0x380000)
+			{
+				pcaddr = loAddress - 0x1C0000;
+			}
+
+			if (loAddress > 0x387FFF && loAddress < 0x390000)
+			{
+				pcaddr = loAddress - 0x1C8000;
+			}
+
+			if (loAddress > 0x397FFF && loAddress < 0x3A0000)
+			{
+				pcaddr = loAddress - 0x1D0000;
+			}
+
+			if (loAddress > 0x3A7FFF && loAddress < 0x3B0000)
+			{
+				pcaddr = loAddress - 0x1D8000;
+			}
+
+			if (loAddress > 0x3B7FFF && loAddress < 0x3C0000)
+			{
+				pcaddr = loAddress - 0x1E0000;
+			}
+
+			if (loAddress > 0x3C7FFF && loAddress < 0x3D0000)
+			{
+				pcaddr = loAddress - 0x1E8000;
+			}
+
+			if (loAddress > 0x3D7FFF && loAddress < 0x3E0000)
+			{
+				pcaddr = loAddress - 0x1F0000;
+			}
+
+			if (loAddress > 0x3E7FFF && loAddress < 0x3F0000)
+			{
+				pcaddr = loAddress - 0x1F8000;
+			}
+
+			if (loAddress > 0x3F7FFF && loAddress < 0x400000)
+			{
+				pcaddr = loAddress - 0x200000;
+			}
+
+			if (loAddress > 0x407FFF && loAddress < 0x410000)
+			{
+				pcaddr = loAddress - 0x208000;
+			}
+
+			if (loAddress > 0x417FFF && loAddress < 0x420000)
+			{
+				pcaddr = loAddress - 0x210000;
+			}
+
+			if (loAddress > 0x427FFF && loAddress < 0x430000)
+			{
+				pcaddr = loAddress - 0x218000;
+			}
+
+			if (loAddress > 0x437FFF && loAddress < 0x440000)
+			{
+				pcaddr = loAddress - 0x220000;
+			}
+
+			if (loAddress > 0x447FFF && loAddress < 0x450000)
+			{
+				pcaddr = loAddress - 0x228000;
+			}
+
+			if (loAddress > 0x457FFF && loAddress < 0x460000)
+			{
+				pcaddr = loAddress - 0x230000;
+			}
+
+			if (loAddress > 0x467FFF && loAddress < 0x470000)
+			{
+				pcaddr = loAddress - 0x238000;
+			}
+
+			if (loAddress > 0x477FFF && loAddress < 0x480000)
+			{
+				pcaddr = loAddress - 0x240000;
+			}
+
+			if (loAddress > 0x487FFF && loAddress < 0x490000)
+			{
+				pcaddr = loAddress - 0x248000;
+			}
+
+			if (loAddress > 0x497FFF && loAddress < 0x4A0000)
+			{
+				pcaddr = loAddress - 0x250000;
+			}
+
+			if (loAddress > 0x4A7FFF && loAddress < 0x4B0000)
+			{
+				pcaddr = loAddress - 0x258000;
+			}
+
+			if (loAddress > 0x4B7FFF && loAddress < 0x4C0000)
+			{
+				pcaddr = loAddress - 0x260000;
+			}
+
+			if (loAddress > 0x4C7FFF && loAddress < 0x4D0000)
+			{
+				pcaddr = loAddress - 0x268000;
+			}
+
+			if (loAddress > 0x4D7FFF && loAddress < 0x4E0000)
+			{
+				pcaddr = loAddress - 0x270000;
+			}
+
+			if (loAddress > 0x4E7FFF && loAddress < 0x4F0000)
+			{
+				pcaddr = loAddress - 0x278000;
+			}
+
+			if (loAddress > 0x4F7FFF && loAddress < 0x500000)
+			{
+				pcaddr = loAddress - 0x280000;
+			}
+
+			if (loAddress > 0x507FFF && loAddress < 0x510000)
+			{
+				pcaddr = loAddress - 0x288000;
+			}
+
+			if (loAddress > 0x517FFF && loAddress < 0x520000)
+			{
+				pcaddr = loAddress - 0x290000;
+			}
+
+			if (loAddress > 0x527FFF && loAddress < 0x530000)
+			{
+				pcaddr = loAddress - 0x298000;
+			}
+
+			if (loAddress > 0x537FFF && loAddress < 0x540000)
+			{
+				pcaddr = loAddress - 0x2A0000;
+			}
+
+			if (loAddress > 0x547FFF && loAddress < 0x550000)
+			{
+				pcaddr = loAddress - 0x2A8000;
+			}
+
+			if (loAddress > 0x557FFF && loAddress < 0x560000)
+			{
+				pcaddr = loAddress - 0x2B0000;
+			}
+
+			if (loAddress > 0x567FFF && loAddress < 0x570000)
+			{
+				pcaddr = loAddress - 0x2B8000;
+			}
+
+			if (loAddress > 0x577FFF && loAddress < 0x580000)
+			{
+				pcaddr = loAddress - 0x2C0000;
+			}
+
+			if (loAddress > 0x587FFF && loAddress < 0x590000)
+			{
+				pcaddr = loAddress - 0x2C8000;
+			}
+
+			if (loAddress > 0x597FFF && loAddress < 0x5A0000)
+			{
+				pcaddr = loAddress - 0x2D0000;
+			}
+
+			if (loAddress > 0x5A7FFF && loAddress < 0x5B0000)
+			{
+				pcaddr = loAddress - 0x2D8000;
+			}
+
+			if (loAddress > 0x5B7FFF && loAddress < 0x5C0000)
+			{
+				pcaddr = loAddress - 0x2E0000;
+			}
+
+			if (loAddress > 0x5C7FFF && loAddress < 0x5D0000)
+			{
+				pcaddr = loAddress - 0x2E8000;
+			}
+
+			if (loAddress > 0x5D7FFF && loAddress < 0x5E0000)
+			{
+				pcaddr = loAddress - 0x2F0000;
+			}
+
+			if (loAddress > 0x5E7FFF && loAddress < 0x5F0000)
+			{
+				pcaddr = loAddress - 0x2F8000;
+			}
+
+			if (loAddress > 0x5F7FFF && loAddress < 0x600000)
+			{
+				pcaddr = loAddress - 0x300000;
+			}
+
+			if (loAddress > 0x607FFF && loAddress < 0x610000)
+			{
+				pcaddr = loAddress - 0x308000;
+			}
+
+			if (loAddress > 0x617FFF && loAddress < 0x620000)
+			{
+				pcaddr = loAddress - 0x310000;
+			}
+
+			if (loAddress > 0x627FFF && loAddress < 0x630000)
+			{
+				pcaddr = loAddress - 0x318000;
+			}
+
+			if (loAddress > 0x637FFF && loAddress < 0x640000)
+			{
+				pcaddr = loAddress - 0x320000;
+			}
+
+			if (loAddress > 0x647FFF && loAddress < 0x650000)
+			{
+				pcaddr = loAddress - 0x328000;
+			}
+
+			if (loAddress > 0x657FFF && loAddress < 0x660000)
+			{
+				pcaddr = loAddress - 0x330000;
+			}
+
+			if (loAddress > 0x667FFF && loAddress < 0x670000)
+			{
+				pcaddr = loAddress - 0x338000;
+			}
+
+			if (loAddress > 0x677FFF && loAddress < 0x680000)
+			{
+				pcaddr = loAddress - 0x340000;
+			}
+
+			if (loAddress > 0x687FFF && loAddress < 0x690000)
+			{
+				pcaddr = loAddress - 0x348000;
+			}
+
+			if (loAddress > 0x697FFF && loAddress < 0x6A0000)
+			{
+				pcaddr = loAddress - 0x350000;
+			}
+
+			if (loAddress > 0x6A7FFF && loAddress < 0x6B0000)
+			{
+				pcaddr = loAddress - 0x358000;
+			}
+
+			if (loAddress > 0x6B7FFF && loAddress < 0x6C0000)
+			{
+				pcaddr = loAddress - 0x360000;
+			}
+
+			if (loAddress > 0x6C7FFF && loAddress < 0x6D0000)
+			{
+				pcaddr = loAddress - 0x368000;
+			}
+
+			if (loAddress > 0x6D7FFF && loAddress < 0x6E0000)
+			{
+				pcaddr = loAddress - 0x370000;
+			}
+
+			if (loAddress > 0x6E7FFF && loAddress < 0x6F0000)
+			{
+				pcaddr = loAddress - 0x378000;
+			}
+
+			if (loAddress > 0x6F7FFF && loAddress < 0x700000)
+			{
+				pcaddr = loAddress - 0x380000;
+			}
+
+			if (loAddress > 0x707FFF && loAddress < 0x710000)
+			{
+				pcaddr = loAddress - 0x388000;
+			}
+
+			if (loAddress > 0x717FFF && loAddress < 0x720000)
+			{
+				pcaddr = loAddress - 0x390000;
+			}
+
+			if (loAddress > 0x727FFF && loAddress < 0x730000)
+			{
+				pcaddr = loAddress - 0x398000;
+			}
+
+			if (loAddress > 0x737FFF && loAddress < 0x740000)
+			{
+				pcaddr = loAddress - 0x3A0000;
+			}
+
+			if (loAddress > 0x747FFF && loAddress < 0x750000)
+			{
+				pcaddr = loAddress - 0x3A8000;
+			}
+
+			if (loAddress > 0x757FFF && loAddress < 0x760000)
+			{
+				pcaddr = loAddress - 0x3B0000;
+			}
+
+			if (loAddress > 0x767FFF && loAddress < 0x770000)
+			{
+				pcaddr = loAddress - 0x3B8000;
+			}
+
+			if (loAddress > 0x777FFF && loAddress < 0x780000)
+			{
+				pcaddr = loAddress - 0x3C0000;
+			}
+
+			if (loAddress > 0x787FFF && loAddress < 0x790000)
+			{
+				pcaddr = loAddress - 0x3C8000;
+			}
+
+			if (loAddress > 0x797FFF && loAddress < 0x7A0000)
+			{
+				pcaddr = loAddress - 0x3D0000;
+			}
+
+			if (loAddress > 0x7A7FFF && loAddress < 0x7B0000)
+			{
+				pcaddr = loAddress - 0x3D8000;
+			}
+
+			if (loAddress > 0x7B7FFF && loAddress < 0x7C0000)
+			{
+				pcaddr = loAddress - 0x3E0000;
+			}
+
+			if (loAddress > 0x7C7FFF && loAddress < 0x7D0000)
+			{
+				pcaddr = loAddress - 0x3E8000;
+			}
+
+			if (loAddress > 0x7D7FFF && loAddress < 0x7E0000)
+			{
+				pcaddr = loAddress - 0x3F0000;
+			}
+
+			if (loAddress > 0x7E7FFF && loAddress < 0x7F0000)
+			{
+				pcaddr = loAddress - 0x3F8000;
+			}
+
+			return pcaddr;
+		}
+
+		/// <summary>
+		/// Decodes a flag-driven stream. Each flag byte governs the next eight tokens, most
+		/// significant bit first. A clear bit means one literal byte. A set bit means two bytes:
+		/// the top six bits of the first give a count of 0 to 63, and its low two bits together
+		/// with the second byte give a distance of 0 to 1023 back from the write position. Returns
+		/// the number of bytes decoded, not counting padding.
+		/// </summary>
+		public long decompress(byte[] readBuf, byte[] writeBuf, int length, int size)
+		{
+			int readPoint = 0;
+			int writePoint = 0;
+			int temppt;
+			int dedone = 0;
+			uint tempc;
+			byte dataflag = readBuf[0];
+			byte tempw;
+			readPoint++;
+			int no;
+			uint tempb;
+			tempb = 7;
+			if (0 < length)
+			{
+				do
+				{
+					if ((1 << (int)tempb & dataflag) != 0)
+					{
+						tempw = readBuf[readPoint];
+						tempc = (uint)tempw / 4;
+						readPoint++;
+						// dedone counts output bytes, so a copy can carry it past length. The loop
+						// stops after the first token that reaches or passes it.
+						dedone += (int)tempc;
+						uint tempa = readBuf[readPoint] + ((tempw & 3u) * 0x100u);
+						readPoint++;
+						if (tempc > 0)
+						{
+							temppt = writePoint - (int)tempa;
+							do
+							{
+								// Bytes are copied one at a time, so a distance shorter than the
+								// count repeats bytes just written. With distance 1 and count 5,
+								// one byte is repeated five times.
+								writeBuf[writePoint] = writeBuf[temppt];
+								writePoint++;
+								temppt++;
+								tempc--;
+							} while (tempc > 0);
+						}
+					}
+					else
+					{
+						writeBuf[writePoint] = readBuf[readPoint];
+						readPoint++;
+						writePoint++;
+						dedone++;
+					}
+
+					// The next flag byte is read right after the eighth token, before the loop
+					// test, so it is consumed even when that token was the last one.
+					if (tempb == 0)
+					{
+						dataflag = readBuf[readPoint];
+						readPoint++;
+						tempb = 8;
+					}
+					tempb--;
+				} while (dedone < length);
+			}
+
+			// Writes 0xFF to writeBuf[writePoint + 1] through writeBuf[writePoint + size] and
+			// leaves writeBuf[writePoint] unchanged. A size of 0 or less writes nothing. writeBuf
+			// needs at least writePoint + size + 1 bytes.
+			no = 1;
+
+			if (1 < size + 1)
+			{
+				do
+				{
+					writeBuf[no + writePoint] = 255;
+					no++;
+				} while (no < size + 1);
+			}
+
+			return writePoint;
+		}
+
+		/// <summary>
+		/// Returns the number of bytes written to writeBuf, which is always 9 * (inputLength / 8).
+		/// writeBuf needs that much room.
+		/// </summary>
+		public uint compress(byte[] readBuf, byte[] writeBuf, uint inputLength)
+		{
+			uint skipLength = inputLength >> 3;
+			uint readCharPos = 0;
+			uint writePos = 0;
+			uint inputLengthTemp = inputLength;
+			uint dataFlag;
+			ushort matchLength;
+			int i, j;
+			int offsetLoc;
+			uint repetition;
+
+			// Repetition analysis
+			if (0 < inputLengthTemp)
+			{
+				do
+				{
+					repetition = 0;
+					offsetLoc = 0;
+					if (0 < readCharPos)
+					{
+						// Scan for matches
+						do
+						{
+							matchLength = 0;
+							if (readCharPos - offsetLoc > 1023)
+							{
+								offsetLoc = (int)readCharPos - 1023;
+							}
+							if (readBuf[offsetLoc] == readBuf[readCharPos])
+							{
+								i = (int)readCharPos;
+								j = (int)(offsetLoc - readCharPos);
+
+								// Try to extend the length
+								while (matchLength < 63 && i < inputLength)
+								{
+									matchLength++;
+									i++;
+									if (readBuf[j + i] != readBuf[i])
+									{
+										break;
+									}
+								}
+							}
+
+							if (matchLength > repetition && matchLength >= 3)
+							{
+								repetition = matchLength;
+							}
+
+							offsetLoc++;
+						} while (offsetLoc < readCharPos);
+					}
+					readCharPos++;
+				} while (readCharPos < inputLengthTemp);
+			}
+
+			// The output is built only from whole groups of eight input bytes. Each group is
+			// written as a 0 flag byte, which decompress reads as eight literals, followed by the
+			// eight bytes themselves. Example: inputLength 20 gives 2 groups and 18 output bytes,
+			// taken from input bytes 0 to 15.
+			readCharPos = 2;
+			writePos = 0;
+
+			if (0 < skipLength)
+			{
+				dataFlag = skipLength;
+				do
+				{
+					writeBuf[writePos] = 0;
+					writePos++;
+					// readCharPos starts at 2, so readCharPos - 2 through readCharPos + 5 are the
+					// eight bytes of the current group.
+					writeBuf[writePos] = readBuf[readCharPos - 2];
+					writePos++;
+					writeBuf[writePos] = readBuf[readCharPos - 1];
+					writePos++;
+					writeBuf[writePos] = readBuf[readCharPos];
+					writePos++;
+					writeBuf[writePos] = readBuf[readCharPos + 1];
+					writePos++;
+					writeBuf[writePos] = readBuf[readCharPos + 2];
+					writePos++;
+					writeBuf[writePos] = readBuf[readCharPos + 3];
+					writePos++;
+					writeBuf[writePos] = readBuf[readCharPos + 4];
+					writePos++;
+					writeBuf[writePos] = readBuf[readCharPos + 5];
+					writePos++;
+					readCharPos += 8;
+
+					dataFlag--;
+				} while (dataFlag > 0);
+			}
+			return writePos;
+		} // end compress
+
+		/// <summary>
+		/// Rebuilds the graphics area in place. pBuf holds 221 five-byte entries: bytes 0-2 are a
+		/// little-endian cartridge address, and bytes 3-4 are a little-endian word whose double is
+		/// the slot length. Each block is copied into cBuf starting at offset 0 and filled with
+		/// 0xFF up to its slot length, and its entry is pointed at the new spot. It must run on the
+		/// UI thread because it drives progressBar1. cBuf needs at least 0x90000 bytes and pBuf at
+		/// least 221 * 5.
+		/// </summary>
+		public void Expand_Graphics(byte[] pBuf, byte[] cBuf)
+		{
+			uint Length;
+			byte no;
+			uint pcAddress, z, i, lhex, top, tloc, low, j;
+			byte[] ram = new byte[0x1FFFF0];
+			byte[] tBuf = new byte[0xFFFFF];
+			byte[] gfxOff = new byte[221 * 5];
+			gfxOff.Initialize();
+			ram.Initialize();
+			tBuf.Initialize();
+
+			int k;
+			j = 0;
+			low = 0;
+			k = 0;
+
+			// Snapshot of the table taken before any entry is rewritten, so the spans measured
+			// later still use the old addresses of neighbouring entries.
+			do
+			{
+				gfxOff[k] = pBuf[k];
+				k++;
+			} while (k < 221 * 5);
+
+			k = 0;
+
+			// cBuf is both source and destination. ram keeps its first 0x90000 bytes because the
+			// copy loops below overwrite cBuf from offset 0 while later blocks still have to be
+			// read.
+			do
+			{
+				ram[k] = cBuf[k];
+				k++;
+			} while (k < 9 * 0x10000);
+
+			uint progressValue = 0;
+			progressBar1.Value = 0;
+			progressBar1.Maximum = 215;
+			progressBar1.Visible = true;
+
+			// k steps 6, 11, ..., 1076. Entry e = (k - 6) / 5 sits at k-6..k-2, and the next
+			// entry's address sits at k-1..k+1. That gives 215 passes for entries 0 to 214,
+			// matching progressBar1.Maximum.
+			k = 6;
+			do
+			{
+				progressBar1.Value = (int)progressValue;
+
+				pcAddress = PCaddress((uint)((gfxOff[k - 4] << 16) + (gfxOff[k - 5] << 8) + gfxOff[k - 6]));
+
+				no = 1;
+				// This is the span to the next entry's data, in file bytes. If PCaddress maps an
+				// address to 0 or below 0xD0000, the uint subtraction wraps and the array access
+				// below throws.
+				tloc = PCaddress((uint)((gfxOff[k + 1] << 16) + (gfxOff[k] << 8) + gfxOff[k - 1])) - pcAddress;
+				i = 0;
+				do
+				{
+					// ram index 0 stands for file offset 0xD0000, so this copies tloc + 1 bytes of
+					// the old block.
+					tBuf[i] = ram[pcAddress - 0xD0000 + i];
+					i++;
+				} while (i <= tloc);
+
+				// This reads from pBuf, whose length bytes are never rewritten, so the value
+				// matches gfxOff. Example: a stored 0x0800 gives a slot of 0x1000 bytes.
+				Length = (uint)((pBuf[k - 2] << 8) + pBuf[k - 3]);
+				Length = Length << 1;
+
+				z = 0;
+				do
+				{
+					// Filler goes after the tloc + 1 data bytes. It only reaches cBuf when Length
+					// exceeds tloc, and a block longer than its slot is cut at Length + 1 bytes.
+					tBuf[tloc + no + z] = 255;
+					z++;
+				} while (z <= Length);
+
+				j = 0;
+				do
+				{
+					// This copies Length + 1 bytes, but low advances by only Length. The next
+					// block's first byte therefore overwrites the last byte copied here.
+					cBuf[low + j] = tBuf[j];
+					j++;
+				} while (j <= Length);
+
+				// cBuf offset 0 is file offset 0x200000. For low = 0 this gives 0x408000, stored
+				// as 00 80 40.
+				top = LOaddress(low + 0x200000);
+				pBuf[k - 6] = (byte)top;
+				pBuf[k - 5] = (byte)(top >> 8);
+				pBuf[k - 4] = (byte)(top >> 0x10);
+				low = Length + low;
+				progressValue++;
+				k += 5;
+			} while (k < 215 * 5 + 6);
+
+			progressBar1.Visible = false;
+
+			// Entries 215 to 217 are handled separately because each one also has its new address
+			// copied into the entry three places later (entries 218 to 220).
+			k = 215;
+			do
+			{
+				if (k != 0xD9)
+				{
+					lhex = (uint)(k * 5);
+					top = PCaddress((uint)((gfxOff[lhex + 2] << 16) + (gfxOff[lhex + 1] << 8) + gfxOff[lhex]));
+					tloc = PCaddress((uint)((gfxOff[lhex + 7] << 16) + (gfxOff[lhex + 6] << 8) + gfxOff[lhex + 5])) - top;
+				}
+				else
+				{
+					// This equals k * 5. The last block's span is fixed at 0x4929 instead of being
+					// measured from a following entry.
+					lhex = 0x43D;
+					top = PCaddress((uint)((gfxOff[0x43F] << 16) + (gfxOff[0x43E] << 8) + gfxOff[0x43D]));
+					tloc = 0x4929;
+				}
+
+				i = 0;
+				do
+				{
+					tBuf[i] = ram[top - 0xD0000 + i];
+					i++;
+				} while (i <= tloc);
+
+				Length = (uint)((pBuf[lhex + 4] << 8) + pBuf[lhex + 3]);
+				Length = Length << 1;
+
+				z = 0;
+				do
+				{
+					tBuf[tloc + 1 + z] = 255;
+					z++;
+				} while (z <= Length);
+
+				j = 0;
+				do
+				{
+					cBuf[low + j] = tBuf[j];
+					j++;
+				} while (j <= Length);
+
+				top = LOaddress(low + 0x200000);
+
+				byte lff = (byte)(top & 0xFF);
+				pBuf[lhex] = lff;
+				lff = (byte)(top >> 8);
+				pBuf[lhex + 1] = lff;
+				lff = (byte)(top >> 0x10);
+				pBuf[lhex + 2] = lff;
+				// (k + 3) * 5 equals lhex + 15, so these three bytes are the address field of
+				// entry k + 3.
+				pBuf[(k + 3) * 5] = (byte)(top & 0xFF);
+				pBuf[lhex + 0x10] = (byte)(top >> 8);
+				pBuf[lhex + 0x11] = (byte)(top >> 0x10);
+				low = Length + low;
+				k++;
+			} while (k < 0xDA);
+		} // end Expand_Graphics
+
+		#region Windows Form Designer generated code
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if(disposing)
+			{
+				if(components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+		#endregion
+
+		private void Form1_Load(object sender, System.EventArgs e)
+		{
+		}
+	}
+}
