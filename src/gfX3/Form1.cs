@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.Windows.Forms;
 
 namespace gfX3
@@ -1017,7 +1018,7 @@ namespace gfX3
 								j = (int)(offsetLoc - readCharPos);
 
 								// Try to extend the length
-								while (matchLength < 63 && i < inputLength)
+								while (matchLength < 63 && i + 1 < inputLength)
 								{
 									matchLength++;
 									i++;
@@ -1266,10 +1267,246 @@ namespace gfX3
 			}
 			base.Dispose( disposing );
 		}
+
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+			this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
+			this.mainMenu1 = new System.Windows.Forms.MainMenu(this.components);
+			this.menuItem1 = new System.Windows.Forms.MenuItem();
+			this.menuItem2 = new System.Windows.Forms.MenuItem();
+			this.menuItem5 = new System.Windows.Forms.MenuItem();
+			this.menuItem6 = new System.Windows.Forms.MenuItem();
+			this.menuItem7 = new System.Windows.Forms.MenuItem();
+			this.menuItem8 = new System.Windows.Forms.MenuItem();
+			this.menuItem9 = new System.Windows.Forms.MenuItem();
+			this.menuItem10 = new System.Windows.Forms.MenuItem();
+			this.statusBar1 = new System.Windows.Forms.StatusBar();
+			this.statusBarPanel1 = new System.Windows.Forms.StatusBarPanel();
+			this.statusBarPanel2 = new System.Windows.Forms.StatusBarPanel();
+			this.progressBar1 = new System.Windows.Forms.ProgressBar();
+			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel1)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel2)).BeginInit();
+			this.SuspendLayout();
+			//
+			// openFileDialog1
+			//
+			this.openFileDialog1.Filter = "ROM images (*.smc;*.sfc)|*.smc;*.sfc|All files (*.*)|*.*";
+			//
+			// mainMenu1
+			//
+			this.mainMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+																					  this.menuItem1,
+																					  this.menuItem7});
+			//
+			// menuItem1
+			//
+			this.menuItem1.Index = 0;
+			this.menuItem1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+																					  this.menuItem2,
+																					  this.menuItem5,
+																					  this.menuItem6});
+			this.menuItem1.Text = "&File";
+			//
+			// menuItem2
+			//
+			this.menuItem2.Index = 0;
+			this.menuItem2.Text = "&Open...";
+			this.menuItem2.Click += new System.EventHandler(this.menuItem2_Click);
+			//
+			// menuItem5
+			//
+			this.menuItem5.Index = 1;
+			this.menuItem5.Text = "-";
+			//
+			// menuItem6
+			//
+			this.menuItem6.Index = 2;
+			this.menuItem6.Text = "E&xit";
+			this.menuItem6.Click += new System.EventHandler(this.menuItem6_Click);
+			//
+			// menuItem7
+			//
+			this.menuItem7.Index = 1;
+			this.menuItem7.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+																					  this.menuItem8,
+																					  this.menuItem9,
+																					  this.menuItem10});
+			this.menuItem7.Text = "&Graphics";
+			//
+			// menuItem8
+			//
+			this.menuItem8.Enabled = false;
+			this.menuItem8.Index = 0;
+			this.menuItem8.Text = "&Expand";
+			this.menuItem8.Click += new System.EventHandler(this.menuItem8_Click);
+			//
+			// menuItem9
+			//
+			this.menuItem9.Enabled = false;
+			this.menuItem9.Index = 1;
+			this.menuItem9.Text = "&Decompress";
+			this.menuItem9.Click += new System.EventHandler(this.menuItem9_Click);
+			//
+			// menuItem10
+			//
+			this.menuItem10.Enabled = false;
+			this.menuItem10.Index = 2;
+			this.menuItem10.Text = "&Compress";
+			this.menuItem10.Click += new System.EventHandler(this.menuItem10_Click);
+			//
+			// statusBar1
+			//
+			this.statusBar1.Location = new System.Drawing.Point(0, 59);
+			this.statusBar1.Name = "statusBar1";
+			this.statusBar1.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] {
+																						  this.statusBarPanel1,
+																						  this.statusBarPanel2});
+			this.statusBar1.ShowPanels = true;
+			this.statusBar1.Size = new System.Drawing.Size(392, 22);
+			this.statusBar1.TabIndex = 0;
+			//
+			// statusBarPanel1
+			//
+			this.statusBarPanel1.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Spring;
+			this.statusBarPanel1.Text = "No ROM open";
+			this.statusBarPanel1.Width = 276;
+			//
+			// statusBarPanel2
+			//
+			this.statusBarPanel2.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Contents;
+			this.statusBarPanel2.Width = 100;
+			//
+			// progressBar1
+			//
+			this.progressBar1.Dock = System.Windows.Forms.DockStyle.Bottom;
+			this.progressBar1.Location = new System.Drawing.Point(0, 43);
+			this.progressBar1.Name = "progressBar1";
+			this.progressBar1.Size = new System.Drawing.Size(392, 16);
+			this.progressBar1.TabIndex = 1;
+			this.progressBar1.Visible = false;
+			//
+			// Form1
+			//
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.ClientSize = new System.Drawing.Size(392, 81);
+			this.Controls.Add(this.progressBar1);
+			this.Controls.Add(this.statusBar1);
+			this.Menu = this.mainMenu1;
+			this.Name = "Form1";
+			this.Text = "gfX3";
+			this.Load += new System.EventHandler(this.Form1_Load);
+			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel1)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel2)).EndInit();
+			this.ResumeLayout(false);
+
+		}
 		#endregion
 
 		private void Form1_Load(object sender, System.EventArgs e)
 		{
+		}
+
+		private void menuItem2_Click(object sender, System.EventArgs e)
+		{
+			if (openFileDialog1.ShowDialog() == DialogResult.OK)
+			{
+				statusBarPanel1.Text = openFileDialog1.FileName;
+				menuItem8.Enabled = true;
+				menuItem9.Enabled = true;
+				menuItem10.Enabled = true;
+			}
+		}
+
+		private void menuItem6_Click(object sender, System.EventArgs e)
+		{
+			this.Close();
+		}
+
+		private void menuItem8_Click(object sender, System.EventArgs e)
+		{
+			byte[] pBuf = new byte[221 * 5];
+			byte[] cBuf = new byte[0x200000];
+			FileStream fs = new FileStream(openFileDialog1.FileName, FileMode.Open, FileAccess.ReadWrite);
+
+			// The pointer table sits at 0x37732 and the graphics at 0xD0000 in an unheadered image.
+			fs.Seek(0x37732, SeekOrigin.Begin);
+			fs.Read(pBuf, 0, 221 * 5);
+			fs.Seek(0xD0000, SeekOrigin.Begin);
+			fs.Read(cBuf, 0, 9 * 0x10000);
+
+			Expand_Graphics(pBuf, cBuf);
+
+			fs.Seek(0x37732, SeekOrigin.Begin);
+			fs.Write(pBuf, 0, 221 * 5);
+			fs.Seek(0x200000, SeekOrigin.Begin);
+			fs.Write(cBuf, 0, 0x200000);
+			fs.Close();
+			statusBarPanel2.Text = "Graphics expanded";
+		}
+
+		private void menuItem9_Click(object sender, System.EventArgs e)
+		{
+			byte[] pBuf = new byte[221 * 5];
+			FileStream fs = new FileStream(openFileDialog1.FileName, FileMode.Open, FileAccess.Read);
+			fs.Seek(0x37732, SeekOrigin.Begin);
+			fs.Read(pBuf, 0, 221 * 5);
+
+			int k = 0;
+			do
+			{
+				uint pcAddress = PCaddress((uint)((pBuf[k * 5 + 2] << 16) + (pBuf[k * 5 + 1] << 8) + pBuf[k * 5]));
+				int length = (pBuf[k * 5 + 4] << 8) + pBuf[k * 5 + 3];
+
+				// A literal-only block takes 9/8 of its length, and one flag byte is read past the
+				// last token. A copy may run up to 62 bytes past length.
+				byte[] readBuf = new byte[length / 8 * 9 + 10];
+				byte[] writeBuf = new byte[length + 64];
+				fs.Seek(pcAddress, SeekOrigin.Begin);
+				fs.Read(readBuf, 0, readBuf.Length);
+				decompress(readBuf, writeBuf, length, 0);
+
+				FileStream bin = new FileStream(Path.ChangeExtension(openFileDialog1.FileName, k.ToString("000") + ".bin"), FileMode.Create);
+				bin.Write(writeBuf, 0, length);
+				bin.Close();
+				k++;
+			} while (k < 221);
+
+			fs.Close();
+			statusBarPanel2.Text = k + " blocks written";
+		}
+
+		private void menuItem10_Click(object sender, System.EventArgs e)
+		{
+			byte[] pBuf = new byte[221 * 5];
+			FileStream fs = new FileStream(openFileDialog1.FileName, FileMode.Open, FileAccess.ReadWrite);
+			fs.Seek(0x37732, SeekOrigin.Begin);
+			fs.Read(pBuf, 0, 221 * 5);
+
+			int packed = 0;
+			int k = 0;
+			do
+			{
+				string name = Path.ChangeExtension(openFileDialog1.FileName, k.ToString("000") + ".bin");
+				if (File.Exists(name))
+				{
+					byte[] readBuf = File.ReadAllBytes(name);
+					byte[] writeBuf = new byte[9 * (readBuf.Length / 8)];
+					uint count = compress(readBuf, writeBuf, (uint)readBuf.Length);
+
+					fs.Seek(PCaddress((uint)((pBuf[k * 5 + 2] << 16) + (pBuf[k * 5 + 1] << 8) + pBuf[k * 5])), SeekOrigin.Begin);
+					fs.Write(writeBuf, 0, (int)count);
+					packed++;
+				}
+				k++;
+			} while (k < 221);
+
+			fs.Close();
+			statusBarPanel2.Text = packed + " blocks packed";
 		}
 	}
 }
