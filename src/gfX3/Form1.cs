@@ -904,42 +904,42 @@ namespace gfX3
 		{
 			int readPoint = 0;
 			int writePoint = 0;
-			int temppt;
-			int dedone = 0;
-			uint tempc;
+			int copyPoint;
+			int decoded = 0;
+			uint count;
 			byte dataflag = readBuf[0];
-			byte tempw;
+			byte copyByte;
 			readPoint++;
 			int no;
-			uint tempb;
-			tempb = 7;
+			uint bit;
+			bit = 7;
 			if (0 < length)
 			{
 				do
 				{
-					if ((1 << (int)tempb & dataflag) != 0)
+					if ((1 << (int)bit & dataflag) != 0)
 					{
-						tempw = readBuf[readPoint];
-						tempc = (uint)tempw / 4;
+						copyByte = readBuf[readPoint];
+						count = (uint)copyByte / 4;
 						readPoint++;
-						// dedone counts output bytes, so a copy can carry it past length. The loop
+						// decoded counts output bytes, so a copy can carry it past length. The loop
 						// stops after the first token that reaches or passes it.
-						dedone += (int)tempc;
-						uint tempa = readBuf[readPoint] + ((tempw & 3u) * 0x100u);
+						decoded += (int)count;
+						uint distance = readBuf[readPoint] + ((copyByte & 3u) * 0x100u);
 						readPoint++;
-						if (tempc > 0)
+						if (count > 0)
 						{
-							temppt = writePoint - (int)tempa;
+							copyPoint = writePoint - (int)distance;
 							do
 							{
 								// Bytes are copied one at a time, so a distance shorter than the
 								// count repeats bytes just written. With distance 1 and count 5,
 								// one byte is repeated five times.
-								writeBuf[writePoint] = writeBuf[temppt];
+								writeBuf[writePoint] = writeBuf[copyPoint];
 								writePoint++;
-								temppt++;
-								tempc--;
-							} while (tempc > 0);
+								copyPoint++;
+								count--;
+							} while (count > 0);
 						}
 					}
 					else
@@ -947,19 +947,19 @@ namespace gfX3
 						writeBuf[writePoint] = readBuf[readPoint];
 						readPoint++;
 						writePoint++;
-						dedone++;
+						decoded++;
 					}
 
 					// The next flag byte is read right after the eighth token, before the loop
 					// test, so it is consumed even when that token was the last one.
-					if (tempb == 0)
+					if (bit == 0)
 					{
 						dataflag = readBuf[readPoint];
 						readPoint++;
-						tempb = 8;
+						bit = 8;
 					}
-					tempb--;
-				} while (dedone < length);
+					bit--;
+				} while (decoded < length);
 			}
 
 			// Writes 0xFF to writeBuf[writePoint + 1] through writeBuf[writePoint + size] and
