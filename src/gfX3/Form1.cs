@@ -985,18 +985,17 @@ namespace gfX3
 		/// </summary>
 		public uint compress(byte[] readBuf, byte[] writeBuf, uint inputLength)
 		{
-			uint skipLength = inputLength >> 3;
+			uint groupCount = inputLength >> 3;
 			uint readCharPos = 0;
 			uint writePos = 0;
-			uint inputLengthTemp = inputLength;
-			uint dataFlag;
+			uint groupsLeft;
 			ushort matchLength;
 			int i, j;
 			int offsetLoc;
 			uint repetition;
 
 			// Repetition analysis
-			if (0 < inputLengthTemp)
+			if (0 < inputLength)
 			{
 				do
 				{
@@ -1038,7 +1037,7 @@ namespace gfX3
 						} while (offsetLoc < readCharPos);
 					}
 					readCharPos++;
-				} while (readCharPos < inputLengthTemp);
+				} while (readCharPos < inputLength);
 			}
 
 			// The output is built only from whole groups of eight input bytes. Each group is
@@ -1048,9 +1047,9 @@ namespace gfX3
 			readCharPos = 2;
 			writePos = 0;
 
-			if (0 < skipLength)
+			if (0 < groupCount)
 			{
-				dataFlag = skipLength;
+				groupsLeft = groupCount;
 				do
 				{
 					writeBuf[writePos] = 0;
@@ -1075,8 +1074,8 @@ namespace gfX3
 					writePos++;
 					readCharPos += 8;
 
-					dataFlag--;
-				} while (dataFlag > 0);
+					groupsLeft--;
+				} while (groupsLeft > 0);
 			}
 			return writePos;
 		} // end compress
