@@ -1091,14 +1091,10 @@ namespace gfX3
 		public void Expand_Graphics(byte[] pBuf, byte[] cBuf)
 		{
 			uint Length;
-			byte no;
 			uint pcAddress, z, i, lhex, top, tloc, low, j;
 			byte[] ram = new byte[0x1FFFF0];
 			byte[] tBuf = new byte[0xFFFFF];
 			byte[] gfxOff = new byte[221 * 5];
-			gfxOff.Initialize();
-			ram.Initialize();
-			tBuf.Initialize();
 
 			int k;
 			j = 0;
@@ -1139,7 +1135,6 @@ namespace gfX3
 
 				pcAddress = PCaddress((uint)((gfxOff[k - 4] << 16) + (gfxOff[k - 5] << 8) + gfxOff[k - 6]));
 
-				no = 1;
 				// This is the span to the next entry's data, in file bytes. If PCaddress maps an
 				// address to 0 or below 0xD0000, the uint subtraction wraps and the array access
 				// below throws.
@@ -1163,7 +1158,7 @@ namespace gfX3
 				{
 					// Filler goes after the tloc + 1 data bytes. It only reaches cBuf when Length
 					// exceeds tloc, and a block longer than its slot is cut at Length + 1 bytes.
-					tBuf[tloc + no + z] = 255;
+					tBuf[tloc + 1 + z] = 255;
 					z++;
 				} while (z <= Length);
 
@@ -1205,7 +1200,7 @@ namespace gfX3
 					// This equals k * 5. The last block's span is fixed at 0x4929 instead of being
 					// measured from a following entry.
 					lhex = 0x43D;
-					top = PCaddress((uint)((gfxOff[0x43F] << 16) + (gfxOff[0x43E] << 8) + gfxOff[0x43D]));
+					top = PCaddress((uint)((gfxOff[lhex + 2] << 16) + (gfxOff[lhex + 1] << 8) + gfxOff[lhex]));
 					tloc = 0x4929;
 				}
 
@@ -1235,15 +1230,12 @@ namespace gfX3
 
 				top = LOaddress(low + 0x200000);
 
-				byte lff = (byte)(top & 0xFF);
-				pBuf[lhex] = lff;
-				lff = (byte)(top >> 8);
-				pBuf[lhex + 1] = lff;
-				lff = (byte)(top >> 0x10);
-				pBuf[lhex + 2] = lff;
-				// (k + 3) * 5 equals lhex + 15, so these three bytes are the address field of
-				// entry k + 3.
-				pBuf[(k + 3) * 5] = (byte)(top & 0xFF);
+				pBuf[lhex] = (byte)top;
+				pBuf[lhex + 1] = (byte)(top >> 8);
+				pBuf[lhex + 2] = (byte)(top >> 0x10);
+				// lhex + 0xF is (k + 3) * 5, so these three bytes are the address field of entry
+				// k + 3.
+				pBuf[lhex + 0xF] = (byte)top;
 				pBuf[lhex + 0x10] = (byte)(top >> 8);
 				pBuf[lhex + 0x11] = (byte)(top >> 0x10);
 				low = Length + low;
