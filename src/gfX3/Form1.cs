@@ -1091,14 +1091,14 @@ namespace gfX3
 		public void Expand_Graphics(byte[] pBuf, byte[] cBuf)
 		{
 			uint Length;
-			uint pcAddress, z, i, lhex, top, tloc, low, j;
-			byte[] ram = new byte[0x1FFFF0];
+			uint pcAddress, z, i, entryOffset, address, span, slotOffset, j;
+			byte[] oldGraphics = new byte[0x1FFFF0];
 			byte[] tBuf = new byte[0xFFFFF];
 			byte[] gfxOff = new byte[221 * 5];
 
 			int k;
 			j = 0;
-			low = 0;
+			slotOffset = 0;
 			k = 0;
 
 			// Snapshot of the table taken before any entry is rewritten, so the spans measured
@@ -1111,12 +1111,12 @@ namespace gfX3
 
 			k = 0;
 
-			// cBuf is both source and destination. ram keeps its first 0x90000 bytes because the
-			// copy loops below overwrite cBuf from offset 0 while later blocks still have to be
-			// read.
+			// cBuf is both source and destination. oldGraphics keeps its first 0x90000 bytes
+			// because the copy loops below overwrite cBuf from offset 0 while later blocks still
+			// have to be read.
 			do
 			{
-				ram[k] = cBuf[k];
+				oldGraphics[k] = cBuf[k];
 				k++;
 			} while (k < 9 * 0x10000);
 
@@ -1138,15 +1138,15 @@ namespace gfX3
 				// This is the span to the next entry's data, in file bytes. If PCaddress maps an
 				// address to 0 or below 0xD0000, the uint subtraction wraps and the array access
 				// below throws.
-				tloc = PCaddress((uint)((gfxOff[k + 1] << 16) + (gfxOff[k] << 8) + gfxOff[k - 1])) - pcAddress;
+				span = PCaddress((uint)((gfxOff[k + 1] << 16) + (gfxOff[k] << 8) + gfxOff[k - 1])) - pcAddress;
 				i = 0;
 				do
 				{
-					// ram index 0 stands for file offset 0xD0000, so this copies tloc + 1 bytes of
-					// the old block.
-					tBuf[i] = ram[pcAddress - 0xD0000 + i];
+					// oldGraphics index 0 stands for file offset 0xD0000, so this copies span + 1
+					// bytes of the old block.
+					tBuf[i] = oldGraphics[pcAddress - 0xD0000 + i];
 					i++;
-				} while (i <= tloc);
+				} while (i <= span);
 
 				// This reads from pBuf, whose length bytes are never rewritten, so the value
 				// matches gfxOff. Example: a stored 0x0800 gives a slot of 0x1000 bytes.
@@ -1156,28 +1156,28 @@ namespace gfX3
 				z = 0;
 				do
 				{
-					// Filler goes after the tloc + 1 data bytes. It only reaches cBuf when Length
-					// exceeds tloc, and a block longer than its slot is cut at Length + 1 bytes.
-					tBuf[tloc + 1 + z] = 255;
+					// Filler goes after the span + 1 data bytes. It only reaches cBuf when Length
+					// exceeds span, and a block longer than its slot is cut at Length + 1 bytes.
+					tBuf[span + 1 + z] = 255;
 					z++;
 				} while (z <= Length);
 
 				j = 0;
 				do
 				{
-					// This copies Length + 1 bytes, but low advances by only Length. The next
-					// block's first byte therefore overwrites the last byte copied here.
-					cBuf[low + j] = tBuf[j];
+					// This copies Length + 1 bytes, but slotOffset advances by only Length. The
+					// next block's first byte therefore overwrites the last byte copied here.
+					cBuf[slotOffset + j] = tBuf[j];
 					j++;
 				} while (j <= Length);
 
-				// cBuf offset 0 is file offset 0x200000. For low = 0 this gives 0x408000, stored
-				// as 00 80 40.
-				top = LOaddress(low + 0x200000);
-				pBuf[k - 6] = (byte)top;
-				pBuf[k - 5] = (byte)(top >> 8);
-				pBuf[k - 4] = (byte)(top >> 0x10);
-				low = Length + low;
+				// cBuf offset 0 is file offset 0x200000. For slotOffset = 0 this gives 0x408000,
+				// stored as 00 80 40.
+				address = LOaddress(slotOffset + 0x200000);
+				pBuf[k - 6] = (byte)address;
+				pBuf[k - 5] = (byte)(address >> 8);
+				pBuf[k - 4] = (byte)(address >> 0x10);
+				slotOffset = Length + slotOffset;
 				progressValue++;
 				k += 5;
 			} while (k < 215 * 5 + 6);
@@ -1191,54 +1191,54 @@ namespace gfX3
 			{
 				if (k != 0xD9)
 				{
-					lhex = (uint)(k * 5);
-					top = PCaddress((uint)((gfxOff[lhex + 2] << 16) + (gfxOff[lhex + 1] << 8) + gfxOff[lhex]));
-					tloc = PCaddress((uint)((gfxOff[lhex + 7] << 16) + (gfxOff[lhex + 6] << 8) + gfxOff[lhex + 5])) - top;
+					entryOffset = (uint)(k * 5);
+					address = PCaddress((uint)((gfxOff[entryOffset + 2] << 16) + (gfxOff[entryOffset + 1] << 8) + gfxOff[entryOffset]));
+					span = PCaddress((uint)((gfxOff[entryOffset + 7] << 16) + (gfxOff[entryOffset + 6] << 8) + gfxOff[entryOffset + 5])) - address;
 				}
 				else
 				{
 					// This equals k * 5. The last block's span is fixed at 0x4929 instead of being
 					// measured from a following entry.
-					lhex = 0x43D;
-					top = PCaddress((uint)((gfxOff[lhex + 2] << 16) + (gfxOff[lhex + 1] << 8) + gfxOff[lhex]));
-					tloc = 0x4929;
+					entryOffset = 0x43D;
+					address = PCaddress((uint)((gfxOff[entryOffset + 2] << 16) + (gfxOff[entryOffset + 1] << 8) + gfxOff[entryOffset]));
+					span = 0x4929;
 				}
 
 				i = 0;
 				do
 				{
-					tBuf[i] = ram[top - 0xD0000 + i];
+					tBuf[i] = oldGraphics[address - 0xD0000 + i];
 					i++;
-				} while (i <= tloc);
+				} while (i <= span);
 
-				Length = (uint)((pBuf[lhex + 4] << 8) + pBuf[lhex + 3]);
+				Length = (uint)((pBuf[entryOffset + 4] << 8) + pBuf[entryOffset + 3]);
 				Length = Length << 1;
 
 				z = 0;
 				do
 				{
-					tBuf[tloc + 1 + z] = 255;
+					tBuf[span + 1 + z] = 255;
 					z++;
 				} while (z <= Length);
 
 				j = 0;
 				do
 				{
-					cBuf[low + j] = tBuf[j];
+					cBuf[slotOffset + j] = tBuf[j];
 					j++;
 				} while (j <= Length);
 
-				top = LOaddress(low + 0x200000);
+				address = LOaddress(slotOffset + 0x200000);
 
-				pBuf[lhex] = (byte)top;
-				pBuf[lhex + 1] = (byte)(top >> 8);
-				pBuf[lhex + 2] = (byte)(top >> 0x10);
-				// lhex + 0xF is (k + 3) * 5, so these three bytes are the address field of entry
-				// k + 3.
-				pBuf[lhex + 0xF] = (byte)top;
-				pBuf[lhex + 0x10] = (byte)(top >> 8);
-				pBuf[lhex + 0x11] = (byte)(top >> 0x10);
-				low = Length + low;
+				pBuf[entryOffset] = (byte)address;
+				pBuf[entryOffset + 1] = (byte)(address >> 8);
+				pBuf[entryOffset + 2] = (byte)(address >> 0x10);
+				// entryOffset + 0xF is (k + 3) * 5, so these three bytes are the address field of
+				// entry k + 3.
+				pBuf[entryOffset + 0xF] = (byte)address;
+				pBuf[entryOffset + 0x10] = (byte)(address >> 8);
+				pBuf[entryOffset + 0x11] = (byte)(address >> 0x10);
+				slotOffset = Length + slotOffset;
 				k++;
 			} while (k < 0xDA);
 		} // end Expand_Graphics
